@@ -1,0 +1,9 @@
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+public class IslandTranslate : MonoBehaviour {
+
+    
+
+
+}
