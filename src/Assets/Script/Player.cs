@@ -1,10 +1,8 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System.Collections;
 using UnityStandardAssets.ImageEffects;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
-using UnityEngine.Purchasing;
 using UnityEngine.Analytics;
 
 public class Player : MonoBehaviour {

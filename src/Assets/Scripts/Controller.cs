@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityStandardAssets.ImageEffects;
 using UnityEngine.UI;
-using UnityEngine.Purchasing;
 using UnityEngine.Analytics;
 using UnityEngine.Advertisements;
 

@@ -62,9 +62,9 @@ public class FieldCreator : MonoBehaviour {
         float buff;
         buff = dif;
         dif += dis;
-        for (int x = (int)startPoint.x - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.y]); x < (int)startPoint.x + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.y]); x++)
+        for (int x = (int)startPoint.x - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); x < (int)startPoint.x + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); x++)
         {
-            for (int y = (int)startPoint.z - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.y]); y < (int)startPoint.z + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.y]); y++)
+            for (int y = (int)startPoint.z - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); y < (int)startPoint.z + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); y++)
             {
                 fillMap[Mathf.Clamp(x, 0, (int)fieldSize.x - 1), Mathf.Clamp(y, 0, (int)fieldSize.y - 1)] = 1;
             }
@@ -104,9 +104,9 @@ public class FieldCreator : MonoBehaviour {
 
                 buff = dif;
                 dif += dis;
-                for (int x = (int)startPoint.x - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.y]); x < (int)startPoint.x + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.y]) ; x++)
+                for (int x = (int)startPoint.x - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); x < (int)startPoint.x + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]) ; x++)
                 {
-                    for (int y = (int)startPoint.z - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.y]); y < (int)startPoint.z + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.y]) ; y++)
+                    for (int y = (int)startPoint.z - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); y < (int)startPoint.z + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]) ; y++)
                     {
                         fillMap[Mathf.Clamp(x, 0, (int)fieldSize.x - 1), Mathf.Clamp(y, 0, (int)fieldSize.y - 1)] = 1;
                     }
