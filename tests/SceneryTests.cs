@@ -108,4 +108,13 @@ public class SceneryTests
         c.CrashPanel.SetActive(false);
         Assert.False(title.GetComponent<Fading>().enabled);
     }
+
+    [Fact]
+    public void CameraFollowLerpsToTheTargetPlusOffset()
+    {
+        Controller c = Game.Start();
+        Vector3 from = c.cam.transform.position, to = c.SpaceShips[2].transform.position + c.cam.Offset;
+        c.cam.Follow(c.SpaceShips[2].transform, 0.25f);
+        Assert.True((c.cam.transform.position - (from + (to - from) * 0.25f)).magnitude < 1e-4f);
+    }
 }
