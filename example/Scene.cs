@@ -18,19 +18,20 @@ public static class Scene
 
     static T Add<T>(string name, GameObject parent = null) where T : Component, new() => Make(name, parent).AddComponent<T>();
 
-    static GameObject Prefab(string name, Vector3 size)
+    static GameObject Prefab(string name)
     {
         GameObject o = Make(name);
         o.asset = true;
-        o.AddComponent<BoxCollider>().size = size;
         return o;
     }
 
     static GameObject[] Islands(int band)
     {
-        GameObject island = Prefab("Island" + band, new Vector3(4, 2, 4));
+        GameObject island = Prefab("Island" + band);
+        island.AddComponent<BoxCollider>().size = new Vector3(4, 2, 4);
         island.AddComponent<FlyingIsland>();
-        GameObject rocky = Prefab("RockyIsland" + band, new Vector3(6, 2, 6));
+        GameObject rocky = Prefab("RockyIsland" + band);
+        rocky.AddComponent<BoxCollider>().size = new Vector3(6, 2, 6);
         rocky.AddComponent<FlyingIsland>();
         Make("Stone", rocky).AddComponent<StonePos>();
         return new[] { island, rocky };
@@ -100,8 +101,7 @@ public static class Scene
         c.MusicOn = new Sprite { name = "MusicOn" };
         c.MusicOff = new Sprite { name = "MusicOff" };
 
-        GameObject explosion = Make("Explosion");
-        explosion.asset = true;
+        GameObject explosion = Prefab("Explosion");
         explosion.AddComponent<ParticleSystem>().isPlaying = true;
         c.SpaceShips = new GameObject[3];
         c.Crates = new GameObject[3];
@@ -133,8 +133,7 @@ public static class Scene
         field.Islands1 = Islands(1); field.Islands2 = Islands(2); field.Islands3 = Islands(3);
         field.Islands4 = Islands(4); field.Islands5 = Islands(5); field.Islands6 = Islands(6);
         field.IslandsSpace1 = field.IslandsSpace2 = field.IslandsSpace3 = field.IslandsSpace4 = field.IslandsSpace5 = field.IslandsSpace6 = new[] { 1, 2 };
-        GameObject rocks = Make("Rocks");
-        rocks.asset = true;
+        GameObject rocks = Prefab("Rocks");
         GameObject rock = Make("Rock", rocks);
         var falling = rock.AddComponent<FlyingRock>();
         falling.splashPS = Add<ParticleSystem>("Splash", rock);
@@ -142,15 +141,13 @@ public static class Scene
         falling.splashModel = Make("SplashModel", rock).transform;
         falling.splashModel.localScale = Vector3.zero;
         rock.transform.position = new Vector3(0, 80, 0);
-        field.dec1 = field.dec2 = field.dec3 = field.dec4 = field.dec5 = field.dec6 = new[] { Make("Clouds"), rocks };
-        field.dec1[0].asset = true;
-        field.particles = Make("Particles");
-        field.particles.asset = true;
+        field.dec1 = field.dec2 = field.dec3 = field.dec4 = field.dec5 = field.dec6 = new[] { Prefab("Clouds"), rocks };
+        field.particles = Prefab("Particles");
         field.particles.AddComponent<ParticleSystem>().isPlaying = true;
         field.particles.AddComponent<ParticleDisabler>();
-        field.Coin = Prefab("Coin", new Vector3(1, 1, 1));
+        field.Coin = Prefab("Coin");
         field.Coin.tag = "Money";
-        field.Coin.GetComponent<BoxCollider>().isTrigger = true;
+        field.Coin.AddComponent<BoxCollider>().isTrigger = true;
         field.Coin.AddComponent<MoneyRotator>();
 
         Engine.Load();
