@@ -33,7 +33,7 @@ public static class Scene
         GameObject rocky = Prefab("RockyIsland" + band);
         rocky.AddComponent<BoxCollider>().size = new Vector3(6, 2, 6);
         rocky.AddComponent<FlyingIsland>();
-        Make("Stone", rocky).AddComponent<StonePos>();
+        Make("Stone", rocky).AddComponent<FlyingStonePositionSetter>();
         return new[] { island, rocky };
     }
 

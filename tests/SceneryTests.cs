@@ -35,7 +35,7 @@ public class SceneryTests
     }
 
     [Fact]
-    public void StonePosSwaysInX()
+    public void FlyingStonePositionSetterSwaysInX()
     {
         Controller c = Game.Start();
         Transform stone = Place(c.field.Islands1[1], new Vector3(0, 0, 50)).transform.GetChild(0);

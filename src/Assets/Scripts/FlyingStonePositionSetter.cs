@@ -1,7 +1,7 @@
 using UnityEngine;
 using Random = UnityEngine.Random;
 
-public class StonePos : MonoBehaviour {
+public class FlyingStonePositionSetter : MonoBehaviour {
 
     public int direction;
     public Vector3 pos;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class FloatingStones : MonoBehaviour {
+public class FlyingStones : MonoBehaviour {
      
 
 }
