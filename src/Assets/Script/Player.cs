@@ -113,10 +113,10 @@ public class Player : MonoBehaviour {
         gc.Score2.text = text;
         gc.Money1.text = moneyCollected.ToString();
         gc.Money2.text = moneyCollected.ToString();
-        AnaliticsVoid((int)(transform.position.z / 10));
+        ReportDistanceReached((int)(transform.position.z / 10));
     }
 
-    void AnaliticsVoid(int value)
+    void ReportDistanceReached(int value)
     {
         
             if (value == 10 || value == 100 || value == 200 || value == 300 || value == 400 || value == 500 || value == 700 || value == 1000 || value == 1500 || value == 2000 || value == 2500 || value == 3000 || value == 4000 || value == 5000 || value == 7000 || value == 10000)
