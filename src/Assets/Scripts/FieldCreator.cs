@@ -37,7 +37,7 @@ public class FieldCreator : MonoBehaviour {
     public GameObject[] dec4;
     public GameObject[] dec5;
     public GameObject[] dec6;
-    private int dis;
+    private int islandSpace;
     [Range(0, 1)]
     public float difRange;
     public GameObject Coin;
@@ -61,7 +61,7 @@ public class FieldCreator : MonoBehaviour {
         spawned.Add(Instantiate(isl, new Vector3(playersPos.x+startPoint.x * 3 - (int)fieldSize.x/2*3, Random.Range(startPoint.y - 5f, startPoint.y + 5), playersPos.z + startPoint.z * 3), isl.transform.rotation));
         float buff;
         buff = dif;
-        dif += dis;
+        dif += islandSpace;
         for (int x = (int)startPoint.x - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); x < (int)startPoint.x + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); x++)
         {
             for (int y = (int)startPoint.z - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); y < (int)startPoint.z + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); y++)
@@ -99,11 +99,11 @@ public class FieldCreator : MonoBehaviour {
                     GameObject coin = Instantiate(Coin, new Vector3(playersPos.x + startPoint.x * 3 - (int)fieldSize.x / 2 * 3, -0.3f, playersPos.z + startPoint.z * 3), Coin.transform.rotation);
                     coin.transform.parent = holder.transform;
                     coinCreated = true;
-                    dis = 4;
+                    islandSpace = 4;
                 }
 
                 buff = dif;
-                dif += dis;
+                dif += islandSpace;
                 for (int x = (int)startPoint.x - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); x < (int)startPoint.x + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]) ; x++)
                 {
                     for (int y = (int)startPoint.z - (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]); y < (int)startPoint.z + (int)(dif * densityMap[(int)startPoint.x, (int)startPoint.z]) ; y++)
@@ -124,73 +124,73 @@ public class FieldCreator : MonoBehaviour {
     }
     public GameObject randomIsland()
     {
-        float diff = contr.SpaceShips[contr.currentSpaceShip].transform.position.z;
-        dis = 0;
-        if(diff > 10000)
+        float shipDistance = contr.SpaceShips[contr.currentSpaceShip].transform.position.z;
+        islandSpace = 0;
+        if(shipDistance > 10000)
         {
             contr.ChangeScene("Lava");
             int num = Random.Range(0, Islands6.Length);
-            dis = IslandsSpace6[num];
+            islandSpace = IslandsSpace6[num];
             return Islands6[num];
         }
-        if (diff > 8000)
+        if (shipDistance > 8000)
         {
             contr.ChangeScene("Lava");
             int num = Random.Range(0, Islands5.Length);
-            dis = IslandsSpace5[num];
+            islandSpace = IslandsSpace5[num];
             return Islands5[num];
         }
-        if (diff > 3000)
+        if (shipDistance > 3000)
         {
             int num = Random.Range(0, Islands4.Length);
-            dis = IslandsSpace4[num];
+            islandSpace = IslandsSpace4[num];
             return Islands4[num];
         }
-        if (diff > 2000)
+        if (shipDistance > 2000)
         {
             int num = Random.Range(0, Islands3.Length);
-            dis = IslandsSpace3[num];
+            islandSpace = IslandsSpace3[num];
             return Islands3[num];
         }
-        if (diff > 1000)
+        if (shipDistance > 1000)
         {
             int num = Random.Range(0, Islands2.Length);
-            dis = IslandsSpace2[num];
+            islandSpace = IslandsSpace2[num];
             return Islands2[num];
         }
-        if (diff > 0)
+        if (shipDistance > 0)
         {
             int num = Random.Range(0, Islands1.Length);
-            dis = IslandsSpace1[num];
+            islandSpace = IslandsSpace1[num];
             return Islands1[num];
         }
         return null;
     }
     public GameObject randomDec()
     {
-        float diff = contr.SpaceShips[contr.currentSpaceShip].transform.position.z;
-        dis = 0;
-        if (diff > 10000)
+        float shipDistance = contr.SpaceShips[contr.currentSpaceShip].transform.position.z;
+        islandSpace = 0;
+        if (shipDistance > 10000)
         {
             return dec6[Random.Range(0, dec6.Length)];
         }
-        if (diff > 8000)
+        if (shipDistance > 8000)
         {
             return dec5[Random.Range(0, dec5.Length)];
         }
-        if (diff > 3000)
+        if (shipDistance > 3000)
         {
             return dec4[Random.Range(0, dec4.Length)];
         }
-        if (diff > 2000)
+        if (shipDistance > 2000)
         {
             return dec3[Random.Range(0, dec3.Length)];
         }
-        if (diff > 1000)
+        if (shipDistance > 1000)
         {
             return dec2[Random.Range(0, dec2.Length)];
         }
-        if (diff > 0)
+        if (shipDistance > 0)
         {
             return dec1[Random.Range(0, dec1.Length)];
         }
