@@ -227,19 +227,19 @@ public class Controller : MonoBehaviour
     {
         countLevels = 0;
         // Make an array that will contain all elements of List 
-        GameObject[] l = new GameObject[activeLevels.Count];
+        GameObject[] levels = new GameObject[activeLevels.Count];
        
         // Copy the contents of List to the array FIFO
-        for (int i = 0; i < l.Length; i++)
+        for (int i = 0; i < levels.Length; i++)
         {
-            l[i] = activeLevels[i];
+            levels[i] = activeLevels[i];
         }
         // Clean the List 
         activeLevels.Clear();
         // Destroy the copied levels
-        foreach (var velement in l)
+        foreach (var level in levels)
         {
-            Destroy(velement);
+            Destroy(level);
         }
     }
 
@@ -386,13 +386,13 @@ public class Controller : MonoBehaviour
         CoinGiftText.CrossFadeAlpha(1f, 0.3f, true);
         GameObject.Find("CoinSound").GetComponent<AudioSource>().Play();
 
-        int a = PlayerPrefs.GetInt("Money");
-        a += 90;
-        PlayerPrefs.SetInt("Money", a);
+        int money = PlayerPrefs.GetInt("Money");
+        money += 90;
+        PlayerPrefs.SetInt("Money", money);
         SpaceShips[currentSpaceShip].GetComponent<Player>().moneyCollected = PlayerPrefs.GetInt("Money");
         PlayerPrefs.SetInt("Gift", 1);
-        Money1.text = a.ToString();
-        Money2.text = a.ToString();
+        Money1.text = money.ToString();
+        Money2.text = money.ToString();
 
     }
     void Update()
