@@ -400,9 +400,7 @@ public class Controller : MonoBehaviour
 
         if (Input.GetKey(KeyCode.C))
         {
-            int a = PlayerPrefs.GetInt("Money");
-            a += 10;
-            PlayerPrefs.SetInt("Money", a);
+            PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + 10);
         }
 
         if (Input.GetKey(KeyCode.R))
@@ -422,9 +420,7 @@ public class Controller : MonoBehaviour
         }
         if (Input.GetKey(KeyCode.F))
         {
-            float a = Time.timeScale;
-            a += 0.05f;
-            Time.timeScale = a;
+            Time.timeScale += 0.05f;
         }
         if (Input.GetKey(KeyCode.N))
         {
@@ -642,11 +638,9 @@ public class Controller : MonoBehaviour
         {
             this.GetComponent<AudioSource>().Play();
             PlayerPrefs.SetInt("LastBoughtShip", currentSpaceShip);
-            int z = PlayerPrefs.GetInt("Money");
-            z -= 100;
             print("Ship_" + (currentSpaceShip + 1).ToString());
             Analytics.CustomEvent("Ship_" + (currentSpaceShip + 1).ToString());
-            PlayerPrefs.SetInt("Money", z);
+            PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 100);
         }
         
     }

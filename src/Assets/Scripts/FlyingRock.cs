@@ -19,7 +19,7 @@ public class FlyingRock : MonoBehaviour {
             transform.Translate(0, -170 * Time.deltaTime, 0);
         }
         else {
-            transform.position = new Vector3(transform.position.x, -50f, transform.position.z); ;
+            transform.position = new Vector3(transform.position.x, -50f, transform.position.z);
             played = true;
             if (!psPlayed)
             {
